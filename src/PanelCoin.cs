@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PanelCoin : MonoBehaviour {
+
+	public Text coinText;
+	void Awake()
+	{
+		RefreshButton();
+	}
+
+	public void RefreshButton()
+	{
+		coinText.text = DataManager.instance.playerInfo.userGold.ToString();
+	}
+
+}

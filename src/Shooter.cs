@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds only a private field and has no behaviour.
+/// </summary>
+public class Shooter : MonoBehaviour {
+	string pointID;
+}
