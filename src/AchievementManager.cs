@@ -148,10 +148,10 @@ public class AchievementManager : MonoBehaviour
                 }
 
                 achievement_complete.Insert(0, achievement[i]);
-                // RemoveAt(i) shifts the next achievement into slot i, and continue then advances
-                // i, so that achievement is skipped on this pass and only evaluated on the next
-                // call.
+                // RemoveAt(i) shifts the next achievement into slot i, so i steps back and that
+                // achievement is evaluated on this pass too.
                 achievement.RemoveAt(i);
+                i--;
                 continue;
             }
         }

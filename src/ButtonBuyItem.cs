@@ -114,6 +114,6 @@ public class ButtonBuyItem : MonoBehaviour
 
     public void BuyGodVersion()
     {
-        PurchaseManager.instance.controller.InitiatePurchase("YOUR_GOD_VERSION_PRODUCT_ID");
+        PurchaseManager.instance.controller.InitiatePurchase("lab.melsario.sonnabanana.godversion");
     }
 }
