@@ -202,9 +202,11 @@ public static class SceneBuilder
 		foreach (string id in BombIDs) Make(id, bombController.transform, false);
 		GameObject fa = Make("ButtonFinalAttack", buttons.panelAttackButton, true, typeof(Image), typeof(Button), typeof(ButtonFACharger));
 		fa.GetComponent<ButtonFACharger>().finalAttackController = finalAttack;
+		fa.GetComponent<Image>().fillAmount = 0f;
 		buttons.buttonFinalAttack = fa.GetComponent<RectTransform>();
 		GameObject bomb = Make("ButtonBomb", buttons.panelAttackButton, true, typeof(Image), typeof(Button), typeof(ButtonBombCharger));
 		bomb.GetComponent<ButtonBombCharger>().bombController = bombController;
+		bomb.GetComponent<Image>().fillAmount = 0f;
 		buttons.buttonBomb = bomb.GetComponent<RectTransform>();
 
 		GameObject remain = Make("IconPlayerRemain", root, true, typeof(RawImage), typeof(IconPlayerRemain));
