@@ -19,6 +19,7 @@ public static class SceneBuilder
 		GameObject bullet = Make("Bullet", shooting.transform, false, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Bullet));
 		bullet.tag = "EnemyBullet";
 		bullet.layer = 10;
+		bullet.GetComponent<Bullet>().bulletID = "bullet001";
 		bullet.SetActive(false);
 
 		GameObject dataManager = Make("DataManager", null, false, typeof(DataManager));

@@ -27,7 +27,7 @@ public class PanelResult : MonoBehaviour
         System.TimeSpan time = System.TimeSpan.FromSeconds(DataManager.instance.totalClearTime);
         // A clear time of exactly 0 marks a failed stage. Otherwise, 83.456 s is shown as
         // "01:23.456", with whole hours dropped.
-        textResultTime.text = DataManager.instance.totalClearTime.Equals(0f) ? "Terms=stageFail" : string.Format("{0:D2}:{1:D2}.{2:D2}", time.Minutes, time.Seconds, time.Milliseconds);
+        textResultTime.text = DataManager.instance.totalClearTime.Equals(0f) ? "Terms=stageFail" : string.Format("{0:D2}:{1:D2}.{2:D3}", time.Minutes, time.Seconds, time.Milliseconds);
 
         // An empty stage ID shows the game-clear text instead of the stage boss's dress name.
         if (!DataManager.instance.currentStageID.Equals(System.String.Empty))

@@ -74,10 +74,8 @@ public abstract class SceneTest
 		copy.name = name;
 		copy.transform.SetParent(Data.shootingScene, false);
 		copy.transform.position = new Vector3(x, y, 0);
-		Bullet bullet = copy.GetComponent<Bullet>();
-		bullet.bulletID = "bullet001";
 		copy.SetActive(true);
-		return bullet;
+		return copy.GetComponent<Bullet>();
 	}
 
 	protected static string Output(System.Action action)

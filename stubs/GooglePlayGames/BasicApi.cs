@@ -4,26 +4,16 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        PlayGamesClientConfiguration(bool savedGames)
-        {
-            EnableSavedGames = savedGames;
-        }
-
-        public bool EnableSavedGames { get; private set; }
-
         public class Builder
         {
-            bool savedGames;
-
             public Builder EnableSavedGames()
             {
-                savedGames = true;
                 return this;
             }
 
             public PlayGamesClientConfiguration Build()
             {
-                return new PlayGamesClientConfiguration(savedGames);
+                return new PlayGamesClientConfiguration();
             }
         }
     }

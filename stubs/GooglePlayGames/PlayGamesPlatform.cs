@@ -29,7 +29,6 @@ namespace GooglePlayGames
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            Instance.configuration = configuration;
             Log("initialized");
         }
 
@@ -41,12 +40,6 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        // Where the saved games are kept (for the host and tests).
-        public static string SavedGamesFolder
-        {
-            get { return SavedGameClient.Folder; }
-        }
-
         internal static void Log(string message)
         {
             if (DebugLogEnabled) Debug.Log("[Play Games] " + message);
@@ -56,7 +49,6 @@ namespace GooglePlayGames
         readonly Dictionary<string, double> progress = new Dictionary<string, double>();
         readonly Dictionary<string, long> scores = new Dictionary<string, long>();
         readonly SavedGameClient savedGame;
-        PlayGamesClientConfiguration configuration;
 
         PlayGamesPlatform()
         {
@@ -66,12 +58,6 @@ namespace GooglePlayGames
         public ILocalUser localUser { get { return user; } }
 
         public ISavedGameClient SavedGame { get { return savedGame; } }
-
-        // Achievement id to the highest percentage reported.
-        public IReadOnlyDictionary<string, double> Progress { get { return progress; } }
-
-        // Leaderboard id to the highest score reported.
-        public IReadOnlyDictionary<string, long> Scores { get { return scores; } }
 
         public void SignOut()
         {
