@@ -25,6 +25,9 @@ public class DataTests : SceneTest
 		Assert.Equal(LANGUAGE.JAPANESE, Data.gameInfo.language);
 		Assert.Equal("JP", Object.FindObjectOfType<Localization>().ActiveLanguage);
 		Assert.Equal("boss001", Data.currentBossID);
+
+		EngineHost.LoadScene(() => { SceneBuilder.Build(); Get<DataManager>("DataManager").currentStageID = "stage002_001"; });
+		Assert.Equal("boss002", Data.currentBossID);
 	}
 }
 
