@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class SceneTest
+public abstract class SceneTest : System.IDisposable
 {
 	protected SceneTest(string lang = "en_US.UTF-8")
 	{
@@ -20,6 +20,11 @@ public abstract class SceneTest
 		Social.Active = null;
 		EngineHost.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		EngineHost.LoadScene(SceneBuilder.Build);
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(Application.persistentDataPath, true);
 	}
 
 	protected static DataManager Data { get { return DataManager.instance; } }
