@@ -75,7 +75,6 @@ public class JSONObject
     public JSONObject this[int index]
     {
         get { return list[index]; }
-        set { list[index] = value ?? new JSONObject(Type.NULL); }
     }
 
     // ---- values ----
@@ -165,24 +164,9 @@ public class JSONObject
         else AddField(name, value);
     }
 
-    public void SetField(string name, string value)
-    {
-        SetField(name, Text(value));
-    }
-
     public void SetField(string name, int value)
     {
         SetField(name, Integer(value));
-    }
-
-    public void SetField(string name, float value)
-    {
-        SetField(name, Real(value));
-    }
-
-    public void SetField(string name, bool value)
-    {
-        SetField(name, Boolean(value));
     }
 
     // Removes every field of that name.

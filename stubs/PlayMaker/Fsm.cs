@@ -9,8 +9,7 @@ namespace HutongGames.PlayMaker
         // Every event sent to this machine, oldest first.
         public readonly List<string> Events = new List<string>();
 
-        readonly Dictionary<string, FsmGameObject> gameObjects = new Dictionary<string, FsmGameObject>();
-        readonly Dictionary<string, FsmFloat> floats = new Dictionary<string, FsmFloat>();
+        readonly Dictionary<string, object> variables = new Dictionary<string, object>();
 
         public void Event(string eventName)
         {
@@ -33,24 +32,23 @@ namespace HutongGames.PlayMaker
 
         public FsmGameObject GetFsmGameObject(string name)
         {
-            FsmGameObject variable;
-            if (!gameObjects.TryGetValue(name, out variable))
-            {
-                variable = new FsmGameObject { Name = name };
-                gameObjects.Add(name, variable);
-            }
-            return variable;
+            return Variable<FsmGameObject>(name);
         }
 
         public FsmFloat GetFsmFloat(string name)
         {
-            FsmFloat variable;
-            if (!floats.TryGetValue(name, out variable))
+            return Variable<FsmFloat>(name);
+        }
+
+        T Variable<T>(string name) where T : new()
+        {
+            object variable;
+            if (!variables.TryGetValue(name, out variable))
             {
-                variable = new FsmFloat { Name = name };
-                floats.Add(name, variable);
+                variable = new T();
+                variables.Add(name, variable);
             }
-            return variable;
+            return (T)variable;
         }
     }
 }

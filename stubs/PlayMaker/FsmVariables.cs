@@ -1,5 +1,5 @@
 // Stand-in for PlayMaker's event and variable types: FsmEvent, FsmBool, FsmFloat, FsmString and
-// FsmGameObject, each a named holder of a Value.
+// FsmGameObject, each a holder of a Value.
 namespace HutongGames.PlayMaker
 {
     public class FsmEvent
@@ -19,7 +19,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmBool
     {
-        public string Name { get; set; }
         public bool Value { get; set; }
 
         public static implicit operator FsmBool(bool value)
@@ -30,7 +29,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmFloat
     {
-        public string Name { get; set; }
         public float Value { get; set; }
 
         public static implicit operator FsmFloat(float value)
@@ -41,13 +39,11 @@ namespace HutongGames.PlayMaker
 
     public class FsmString
     {
-        public string Name { get; set; }
         public string Value { get; set; }
     }
 
     public class FsmGameObject
     {
-        public string Name { get; set; }
         public UnityEngine.GameObject Value { get; set; }
     }
 }

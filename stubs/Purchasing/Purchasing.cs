@@ -62,10 +62,9 @@ namespace UnityEngine.Purchasing
             return new ConfigurationBuilder();
         }
 
-        // A second product with the same id is ignored.
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            if (!products.Any(p => p.id == id)) products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id, type));
             return this;
         }
     }
@@ -163,15 +162,9 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        // Calls back at once: OnInitialized with the products in the order added, or
-        // OnInitializeFailed(NoProductsAvailable) when none was added.
+        // Calls back at once: OnInitialized with the products in the order added.
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (builder.products.Count == 0)
-            {
-                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-                return;
-            }
             Product[] products = builder.products.Select(d => new Product(d)).ToArray();
             listener.OnInitialized(new UnpaidStore(listener, new ProductCollection(products)), new NoExtensions());
         }
