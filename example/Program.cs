@@ -110,15 +110,26 @@ public static class Program
 		return fsm.Fsm;
 	}
 
+	// The item button whose last click sent "purchase item": the only one Purchase may run on.
+	static GameObject purchaseSent;
+
 	static void Call(GameObject go, string target, string[] args)
 	{
 		string[] parts = target.Split('.');
 		Component c = Component(go, parts[0]);
+		ButtonBuyItem item = go.GetComponent<ButtonBuyItem>();
+		if (item != null) item.RefreshButton();
+		string refused = parts[1] == "RefreshButton" ? null
+			: go.GetComponent<UnityEngine.UI.Selectable>()?.interactable == false ? " is not interactable"
+			: item != null && parts[1] == "Purchase" && purchaseSent != go ? "'s last click sent no \"purchase item\"" : null;
+		if (refused != null) { Console.WriteLine("refused: " + go.name + refused); return; }
+		int sent = item != null ? item.readyScene.Fsm.Events.Count : 0;
 		MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 			.First(x => x.Name == parts[1] && x.GetParameters().Count(p => !p.IsOptional) <= args.Length && x.GetParameters().Length >= args.Length);
 		ParameterInfo[] ps = m.GetParameters();
 		object[] values = ps.Select((p, i) => i < args.Length ? Parse(args[i], p.ParameterType) : p.DefaultValue).ToArray();
 		object result = m.Invoke(c, values);
+		if (item != null && parts[1] == "OnClick") purchaseSent = item.readyScene.Fsm.Events.Skip(sent).Contains("purchase item") ? go : null;
 		if (result is IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine);
 		Console.WriteLine("called " + target + (m.ReturnType == typeof(void) || result is IEnumerator ? "" : " -> " + Text(result)));
 	}

@@ -95,6 +95,28 @@ public class ShopItemTests : ShopTest
 		god.OnClick();
 		Assert.Equal(new[] { "purchase item" }, Events("ReadyScreen"));
 	}
+
+	[Fact]
+	public void ExampleCallsReachOnlyWhatATapOrTheStateMachineCould()
+	{
+		OpenReady();
+		string said = Output(() =>
+		{
+			foreach (string line in new[] {
+				"active EquipPopupFA true", "frames 1",
+				"call EquipPopupFA/FA004 PopupItem.OnValueChanged true", "call EquipPopupFA EquipPopup.EquipSelectedItem",
+				"call ButtonBuyItem_item005 ButtonBuyItem.OnClick", "call ButtonBuyItem_item005 ButtonBuyItem.Purchase",
+				"call ButtonBuyItem_item004 ButtonBuyItem.Purchase", "call ButtonBuyItem_item001 ButtonBuyItem.OnClick",
+				"set DataManager DataManager.playerInfo.userGold 1000",
+				"call ButtonBuyItem_item002 ButtonBuyItem.OnClick", "call ButtonBuyItem_item001 ButtonBuyItem.Purchase",
+				"call ButtonBuyItem_item002 ButtonBuyItem.Purchase" })
+				Program.Run(line);
+		});
+		Assert.Equal(5, said.Split("refused:").Length - 1);
+		Assert.Equal("FA001", Data.playerInfo.userFA);
+		Assert.Equal(new[] { "item002" }, Data.userItem);
+		Assert.Equal(500, Data.playerInfo.userGold);
+	}
 }
 
 public class ShopEquipTests : ShopTest
