@@ -49,6 +49,10 @@ public class PanelAchievement : MonoBehaviour {
 		case ACHIEVEMENT_MODE.INCOMPLETE:
 			scrollRect.content.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (buttonAchievement[0].GetComponent<RectTransform>().rect.height + gap) * AchievementManager.instance.achievement.Count + gap);
 			for (int i = 0; i < buttonAchievement.Count; i++) {
+				if (i >= AchievementManager.instance.achievement.Count) {
+					buttonAchievement[i].gameObject.SetActive(false);
+					continue;
+				}
 				buttonAchievement[i].gameObject.SetActive(true);
 				int index = topIndex + i;
 				// Indexes wrap past the end, so with 10 achievements and topIndex 8 the buttons

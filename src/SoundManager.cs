@@ -157,9 +157,9 @@ public class SoundManager : MonoBehaviour
         AudioSource[] allChildren = GetComponentsInChildren<AudioSource>();
         for (int i = 0; i < allChildren.Length; i++)
         {
-            allChildren[i].Stop();
             if (allChildren[i].gameObject.layer.Equals(21))
             {
+                allChildren[i].Stop();
                 allChildren[i].gameObject.SetActive(false);
             }
         }

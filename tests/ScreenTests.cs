@@ -145,6 +145,20 @@ public class AchievementScreenTests : ScreenTest
 		panel.Close();
 		Assert.Equal(new[] { "hide" }, Events("PanelAchievement"));
 		Assert.True(Find("BackKeyManager").activeSelf);
+
+		// Fewer incomplete achievements than rows: the spare rows are hidden.
+		Fail("stage001_001", 1);
+		Clear("stage001_001", 60f, 100);
+		Clear("stage001_002");
+		Clear("stage001_002");
+		panel.gameObject.SetActive(false);
+		panel.Open();
+		Assert.Equal("A New Rival", Text("ButtonAchievement1/Title"));
+		Assert.False(Find("ButtonAchievement2").activeSelf);
+		Clear("stage001_003");
+		panel.gameObject.SetActive(false);
+		panel.Open();
+		Assert.False(Find("ButtonAchievement1").activeSelf);
 	}
 
 	[Fact]
@@ -376,6 +390,7 @@ public class ConfigScreenTests : ScreenTest
 		Find("ReadyScreen").SetActive(true);
 		Config.Open();
 		Assert.Equal("Sign out", Text("TextGPGSButton"));
+		Assert.Equal("Signing out, you play as a guest.\nYour progress then stays on this device.", Text("TextDesc"));
 		Config.SetGPGSAccount();
 		Assert.NotSame(signedIn, Data);
 		Assert.False(Social.localUser.authenticated);
@@ -471,9 +486,11 @@ public class SoundScreenTests : ScreenTest
 	public void NoEffectWhileEffectsAreOffAndStopSEEndsThem()
 	{
 		NewGuest();
+		Sound.Play("bgm004", true);
 		Sound.Play("ui_no");
 		Sound.StopSE();
 		Assert.False(Find("ui_no").activeSelf);
+		Assert.True(Source("bgm004").isPlaying);
 		Data.playerInfo.enableSE = false;
 		Sound.Play("ui_no");
 		Sound.Play("ui_yes");
