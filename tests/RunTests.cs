@@ -174,6 +174,10 @@ public class RunTests : SceneTest
 		Assert.Same(Data.finalAction["FA001"].faImage, Get<Image>("ButtonFinalAttack").sprite);
 		ButtonFACharger.instance.OnClick();
 		Assert.Equal(new[] { "FA001" }, Events("FinalAttackController"));
+		GameObject effect = Get<PlayMakerFSM>("FinalAttackController").Fsm.GetFsmGameObject("effectPrefab").Value;
+		GameObject damaged = Data.bossObject.GetComponent<PlayMakerFSM>().Fsm.GetFsmGameObject("damagedPrefab").Value;
+		Assert.Equal(new[] { "FA001", "FA001" }, new[] { effect.name, damaged.name });
+		Assert.NotSame(effect, damaged);
 		Assert.Equal(0f, Get<Image>("ButtonFinalAttack").fillAmount);
 	}
 

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's Resources: assets are files in the folder Resources/ beside the
 // running program. Load(path) finds path.<any extension>; .csv/.txt is a TextAsset, .png a Sprite
 // or a Texture2D as asked (its size from the PNG header), and .wav the stand-in for a sound
-// prefab: a GameObject asset with an AudioSource holding that clip. A path that holds nothing
-// gives null, as in the engine.
+// prefab: a GameObject asset with an AudioSource holding that clip. An empty .prefab file is a
+// placeholder for the engine's art: a blank GameObject asset named after it. A path that holds
+// nothing gives null, as in the engine.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,6 +54,11 @@ namespace UnityEngine
 					break;
 				case ".wav":
 					asset = SoundPrefab(file, name);
+					break;
+				case ".prefab":
+					EngineHost.assetLoading = true;
+					asset = new GameObject(name);
+					EngineHost.assetLoading = false;
 					break;
 			}
 			if (asset != null && !type.IsInstanceOfType(asset)) asset = null;
