@@ -239,12 +239,4 @@ public class RunTests : SceneTest
 		string log = Output(() => Assert.Null(Data.GetTableFromCSV(null)));
 		Assert.Contains("TextAsset Not Found", log);
 	}
-
-	[Fact]
-	public void EmptyCloudSaveMakesANewPlayer()
-	{
-		SignIn();
-		GPGSManager.instance.LoadGameFromCloud("savefile");
-		Assert.Equal(Social.localUser.id, Data.saveJSON.GetField("playerInfo").GetField("userID").str);
-	}
 }

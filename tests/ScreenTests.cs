@@ -1,5 +1,5 @@
-// Jobs 6, 7, 8, 16, 18 and 19 of shared/jobs.md (achievements, result, texts, settings, boss
-// select, sound) and the rules under them: the achievement conditions and rewards, the save round trip.
+// The achievements, result, texts, settings, boss select and sound screens, and the rules under
+// them: the achievement conditions and rewards, the save round trip.
 using System.Linq;
 using HutongGames.PlayMaker;
 using UnityEngine;
@@ -9,8 +9,6 @@ using Xunit;
 
 public abstract class ScreenTest : SceneTest
 {
-	protected ScreenTest(string lang = "en_US.UTF-8") : base(lang) { }
-
 	protected static AchievementManager Achievements { get { return AchievementManager.instance; } }
 	protected static string Text(string name) { return Get<Text>(name).text; }
 	protected static string[] Ids(System.Collections.Generic.IEnumerable<Achievement> list) { return list.Select(a => a.achieveID).OrderBy(id => id).ToArray(); }
@@ -232,12 +230,20 @@ public class ResultScreenTests : ScreenTest
 	}
 }
 
-// The same keys in each device language; the English class is the job's test.
-public abstract class TextScreenTest : ScreenTest
+public class TextScreenTests : ScreenTest
 {
-	readonly string[] expected;
-
-	protected TextScreenTest(string lang, params string[] expected) : base(lang) { this.expected = expected; }
+	// Texts holding keys, under the result panel, as the converter finds them.
+	static Text[] Keyed(string[] keys)
+	{
+		Transform panel = Find("PanelResult").transform;
+		return keys.Select(key =>
+		{
+			var go = new GameObject("Key", typeof(RectTransform), typeof(Text));
+			go.transform.SetParent(panel, false);
+			go.GetComponent<Text>().text = key;
+			return go.GetComponent<Text>();
+		}).ToArray();
+	}
 
 	[Fact]
 	public void KeysTurnIntoTheLanguagesTextAndBackWhenDisabled()
@@ -246,37 +252,30 @@ public abstract class TextScreenTest : ScreenTest
 		Data.playerInfo.userGold = 1234;
 		Data.currentCoinInStage = 56;
 		string[] keys = { "Terms=stageFail", "Names=name_boss001", "Descs=desc_boss001", "Coins=total", "Coins=current", "Coins=cost", "Infos=gameVersion", "Terms=nothing", "plain" };
-		Transform panel = Find("PanelResult").transform;
-		Text[] texts = keys.Select(key =>
-		{
-			var go = new GameObject("Key", typeof(RectTransform), typeof(Text));
-			go.transform.SetParent(panel, false);
-			go.GetComponent<Text>().text = key;
-			return go.GetComponent<Text>();
-		}).ToArray();
+		Text[] texts = Keyed(keys);
 
 		Get<TextConverter>("PanelResult").ConvertText();
-		string[] after = { "1234", "56", "300", "V 1.0.0", "Terms=nothing", "plain" };
-		Assert.Equal(expected.Concat(after), texts.Select(t => t.text));
+		string[] expected = { "Failed", "Mary", "The first rival, fond of bananas.", "1234", "56", "300", "V 1.0.0", "Terms=nothing", "plain" };
+		Assert.Equal(expected, texts.Select(t => t.text));
 
 		Find("PanelResult").SetActive(false);
 		Assert.Equal(keys, texts.Select(t => t.text));
 	}
-}
 
-public class TextScreenTests : TextScreenTest
-{
-	public TextScreenTests() : base("en_US.UTF-8", "Failed", "Mary", "The first rival, fond of bananas.") { }
-}
-
-public class KoreanTextScreenTests : TextScreenTest
-{
-	public KoreanTextScreenTests() : base("ko_KR.UTF-8", "실패", "메리", "바나나를 사랑하는 첫 번째 상대.") { }
-}
-
-public class JapaneseTextScreenTests : TextScreenTest
-{
-	public JapaneseTextScreenTests() : base("ja_JP.UTF-8", "失敗", "メリー", "バナナが大好きな最初の相手。") { }
+	[Fact]
+	public void KoreanAndJapaneseDevicesGetTheirLanguagesText()
+	{
+		string[] keys = { "Terms=stageFail", "Names=name_boss001", "Descs=desc_boss001" };
+		foreach (string[] language in new[] { new[] { "ko_KR.UTF-8", "실패", "메리", "바나나를 사랑하는 첫 번째 상대." }, new[] { "ja_JP.UTF-8", "失敗", "メリー", "バナナが大好きな最初の相手。" } })
+		{
+			System.Environment.SetEnvironmentVariable("LANG", language[0]);
+			EngineHost.LoadScene(SceneBuilder.Build);
+			StartRun();
+			Text[] texts = Keyed(keys);
+			Get<TextConverter>("PanelResult").ConvertText();
+			Assert.Equal(language.Skip(1), texts.Select(t => t.text));
+		}
+	}
 }
 
 public class ConfigScreenTests : ScreenTest

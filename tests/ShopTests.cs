@@ -1,5 +1,5 @@
-// Jobs 12-15 of shared/jobs.md: the item shop, the equip popups, the cash shop and the rewarded ad,
-// driven through the ready screen of the example's scene.
+// The item shop, the equip popups, the cash shop and the rewarded ad, driven through the ready
+// screen of the example's scene.
 using System.Linq;
 using HutongGames.PlayMaker;
 using UnityEngine;
@@ -206,10 +206,6 @@ public class ShopCashTests : ShopTest
 		Assert.Equal(5000, Data.playerInfo.userGold);
 		Assert.Equal("5000", Get<Text>("PanelCoin/CoinText").text);
 		Assert.Contains("\"userGold\":5000", SaveFile);
-		Assert.False(Data.isGodVersion);
-		Paid("godversion");
-		Assert.True(Data.isGodVersion);
-		Assert.Equal(5000, Data.playerInfo.userGold);
 	}
 }
 

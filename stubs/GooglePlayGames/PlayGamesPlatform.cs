@@ -1,6 +1,6 @@
 // Stand-in for the play-games service's PlayGamesPlatform: a social platform whose sign-in succeeds
 // as a local player (the machine's user) while the network is reachable, which keeps the progress
-// and scores reported to it, and which holds the saved-game client (files under
+// and scores reported to it while signed in, and which holds the saved-game client (files under
 // Application.persistentDataPath).
 using System;
 using System.Collections.Generic;
@@ -65,8 +65,14 @@ namespace GooglePlayGames
             Log("signed out");
         }
 
+        // Nothing is kept, and the answer is false, while nobody is signed in.
         public void ReportProgress(string achievementID, double progressPercent, Action<bool> callback)
         {
+            if (!user.authenticated)
+            {
+                if (callback != null) callback(false);
+                return;
+            }
             double old;
             if (!progress.TryGetValue(achievementID, out old) || progressPercent > old)
             {
@@ -78,6 +84,11 @@ namespace GooglePlayGames
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
+            if (!user.authenticated)
+            {
+                if (callback != null) callback(false);
+                return;
+            }
             long old;
             if (!scores.TryGetValue(board, out old) || score > old)
             {

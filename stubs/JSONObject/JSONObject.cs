@@ -1,7 +1,7 @@
 // Replacement of the JSONObject library: the JSON tree that the save uses. An object keeps its
 // fields as parallel lists (keys[n] names list[n]); an array keeps its items in list. Text that is
-// empty or not JSON parses to a null node. Numbers print with the invariant culture, and a float
-// that is infinite or NaN prints as Infinity, -Infinity or NaN, which the parser reads back.
+// empty or not JSON parses to a null node. Numbers print with the invariant culture, and an
+// infinite float (a clear time not yet set) prints as Infinity, which the parser reads back.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,8 +18,6 @@ public class JSONObject
         ARRAY,
         BOOL
     }
-
-    const int MaxDepth = 256;
 
     Type type;
     bool isInteger;
@@ -93,9 +91,7 @@ public class JSONObject
     static JSONObject Real(double value)
     {
         JSONObject node = new JSONObject(Type.NUMBER) { f = (float)value, isInteger = false };
-        if (double.IsNaN(value)) node.i = 0;
-        else if (value >= long.MaxValue) node.i = long.MaxValue;
-        else if (value <= long.MinValue) node.i = long.MinValue;
+        if (value >= long.MaxValue) node.i = long.MaxValue;
         else node.i = (long)value;
         return node;
     }
@@ -261,8 +257,6 @@ public class JSONObject
     {
         if (isInteger) return i.ToString(CultureInfo.InvariantCulture);
         if (float.IsPositiveInfinity(f)) return "Infinity";
-        if (float.IsNegativeInfinity(f)) return "-Infinity";
-        if (float.IsNaN(f)) return "NaN";
         return f.ToString("R", CultureInfo.InvariantCulture);
     }
 
@@ -289,8 +283,8 @@ public class JSONObject
         builder.Append('"');
     }
 
-    // A plain recursive reader of JSON, plus the bare words Infinity, -Infinity and NaN. Any
-    // error throws FormatException.
+    // A plain recursive reader of JSON, plus the bare word Infinity. Any error throws
+    // FormatException.
     class Parser
     {
         readonly string text;
@@ -303,7 +297,7 @@ public class JSONObject
 
         public JSONObject ParseDocument()
         {
-            JSONObject value = ParseValue(0);
+            JSONObject value = ParseValue();
             SkipSpace();
             if (pos != text.Length) throw Error();
             return value;
@@ -333,25 +327,22 @@ public class JSONObject
             pos++;
         }
 
-        JSONObject ParseValue(int depth)
+        JSONObject ParseValue()
         {
-            if (depth > MaxDepth) throw Error();
             SkipSpace();
             if (pos >= text.Length) throw Error();
             char c = text[pos];
-            if (c == '{') return ParseObject(depth);
-            if (c == '[') return ParseArray(depth);
+            if (c == '{') return ParseObject();
+            if (c == '[') return ParseArray();
             if (c == '"') return Text(ParseString());
             if (TakeWord("true")) return Boolean(true);
             if (TakeWord("false")) return Boolean(false);
             if (TakeWord("null")) return new JSONObject(Type.NULL);
             if (TakeWord("Infinity")) return Real(double.PositiveInfinity);
-            if (TakeWord("-Infinity")) return Real(double.NegativeInfinity);
-            if (TakeWord("NaN")) return Real(double.NaN);
             return ParseNumber();
         }
 
-        JSONObject ParseObject(int depth)
+        JSONObject ParseObject()
         {
             JSONObject node = new JSONObject(Type.OBJECT);
             pos++;
@@ -368,7 +359,7 @@ public class JSONObject
                 string key = ParseString();
                 Expect(':');
                 node.keys.Add(key);
-                node.list.Add(ParseValue(depth + 1));
+                node.list.Add(ParseValue());
                 SkipSpace();
                 if (pos < text.Length && text[pos] == ',')
                 {
@@ -380,7 +371,7 @@ public class JSONObject
             }
         }
 
-        JSONObject ParseArray(int depth)
+        JSONObject ParseArray()
         {
             JSONObject node = new JSONObject(Type.ARRAY);
             pos++;
@@ -392,7 +383,7 @@ public class JSONObject
             }
             while (true)
             {
-                node.list.Add(ParseValue(depth + 1));
+                node.list.Add(ParseValue());
                 SkipSpace();
                 if (pos < text.Length && text[pos] == ',')
                 {

@@ -9,10 +9,7 @@ namespace HutongGames.PlayMaker
     {
         public ActionCategoryAttribute(string category)
         {
-            Category = category;
         }
-
-        public string Category { get; private set; }
     }
 
     public enum UIHint
@@ -25,9 +22,6 @@ namespace HutongGames.PlayMaker
     {
         public UIHintAttribute(UIHint hint)
         {
-            Hint = hint;
         }
-
-        public UIHint Hint { get; private set; }
     }
 }

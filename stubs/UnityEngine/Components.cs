@@ -46,7 +46,6 @@ namespace UnityEngine
 	{
 		public int samples;
 		public int frequency;
-		public float length { get { return frequency == 0 ? 0 : (float)samples / frequency; } }
 	}
 
 	public class AudioSource : Behaviour

@@ -182,8 +182,8 @@ namespace UnityEngine
 			foreach (Transform child in t.children) Collect(child, found, includeInactive);
 		}
 
-		// Copies what the engine serializes: every field of an engine component, and the public or
-		// [SerializeField] fields of a script; references into the copied tree point at the copies.
+		// Copies what the engine serializes: every field of an engine component, and the public fields
+		// of a script; references into the copied tree point at the copies.
 		internal void CopyFields(Component from, Dictionary<Object, Object> map)
 		{
 			if (from is Behaviour b) ((Behaviour)this)._enabled = b._enabled;
@@ -193,7 +193,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.Name == "_parent") continue;
-					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (!engine && !f.IsPublic) continue;
 					if (!engine && typeof(IDictionary).IsAssignableFrom(f.FieldType)) continue;
 					f.SetValue(this, CopyValue(f.GetValue(from), map));
 				}
@@ -251,7 +251,7 @@ namespace UnityEngine
 			var c = new Coroutine(this, routine);
 			if (!gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				Debug.LogError("StartCoroutine on " + name + ": the object is not active, so the coroutine does not run.");
 				return c;
 			}
 			routines.Add(c);
@@ -325,6 +325,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Resources: assets are files in the folder Resources/ beside the
-// running program. Load(path) finds path.<any extension>; .csv/.txt is a TextAsset, .png a Sprite
+// running program. Load(path) finds path.<any extension>; .csv is a TextAsset, .png a Sprite
 // or a Texture2D as asked (its size from the PNG header), and .wav the stand-in for a sound
 // prefab: a GameObject asset with an AudioSource holding that clip. An empty .prefab file is a
 // placeholder for the engine's art: a blank GameObject asset named after it. A path that holds
@@ -43,8 +43,6 @@ namespace UnityEngine
 			switch (Path.GetExtension(file).ToLowerInvariant())
 			{
 				case ".csv":
-				case ".txt":
-				case ".json":
 					asset = new TextAsset { name = name, text = File.ReadAllText(file, Encoding.UTF8) };
 					break;
 				case ".png":
