@@ -262,7 +262,7 @@ public class AchievementManager : MonoBehaviour
         // achievements; e.g. cleared 4 times with maxValue 10 gives 4/10.
         if (propertyType.Equals(PROPERTY_TYPE.STAGE_ID))
         {
-            achievement[achieveID].currentValue = (achievement[achieveID].isSuccess) ? DataManager.instance.stageClearInfo[propertyValue].clearCount : DataManager.instance.failedStage[propertyValue];
+            achievement[achieveID].currentValue = (achievement[achieveID].isSuccess) ? (DataManager.instance.stageClearInfo.ContainsKey(propertyValue) ? DataManager.instance.stageClearInfo[propertyValue].clearCount : 0) : DataManager.instance.failedStage[propertyValue];
         }
 
         // achievement.achieveProperty.Count 는 보통 갯수가 1개. 단, Stage###에서 ###으로 여러개가 있을 수 있어서 전부 클리어해야 조건이 충족된다.

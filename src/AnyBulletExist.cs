@@ -42,7 +42,7 @@ public class AnyBulletExist : FsmStateAction
     public bool CheckBullets()
     {
         tempBullet = GameObject.FindObjectsOfType<Bullet>();
-        if (tempBullet.Length > 1) return true;
+        if (tempBullet.Length > 0) return true;
         else return false;
 
     }

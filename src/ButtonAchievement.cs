@@ -38,7 +38,9 @@ public class ButtonAchievement : MonoBehaviour
         switch (achievementMode)
         {
             case ACHIEVEMENT_MODE.INCOMPLETE:
-                // If the ID is not found, currentAchieveIndex keeps its previous value.
+                // An ID that is not in the list, such as a completed one when its entry is enabled,
+                // leaves the entry as it was.
+                currentAchieveIndex = -1;
                 for (int i = 0; i < AchievementManager.instance.achievement.Count; i++)
                 {
                     if (AchievementManager.instance.achievement[i].achieveID.Equals(currentAchieveID))
@@ -46,6 +48,10 @@ public class ButtonAchievement : MonoBehaviour
                         currentAchieveIndex = i;
                         break;
                     }
+                }
+                if (currentAchieveIndex < 0)
+                {
+                    return;
                 }
 
                 // An icon whose name equals achieveRewardID wins and ends the search; for banana

@@ -19,6 +19,9 @@ public class DataManager : MonoBehaviour
     public PlayerInfo playerInfo;
 
     private static DataManager _instance;
+    // Time.realtimeSinceStartup at the last SetPlayerDataToJson; static, as a reloaded scene keeps
+    // the run's time.
+    private static float playtimeSavedAt;
     public static DataManager instance
     {
         get
@@ -794,13 +797,14 @@ public class DataManager : MonoBehaviour
 				}
                 else if (firstLine[j].StartsWith("pattern"))
                 {
-                    for (int k = j; k < csvTable[i].Length; k++)
+                    // Each pattern column adds its own pattern; a blank cell adds none.
+                    if (csvTable[i][j] != string.Empty)
                     {
                         // The new Pattern is replaced at once by the shared instance from the
                         // patterns table, so stages that use the same pattern hold the same
                         // object.
                         patternTemp = new Pattern();
-                        patternTemp = patterns[csvTable[i][k]];
+                        patternTemp = patterns[csvTable[i][j]];
                         stageInfoTemp.pattern.Add(patternTemp);
                     }
                 }
@@ -1324,9 +1328,10 @@ public class DataManager : MonoBehaviour
     public void SetPlayerDataToJson()
     {
         JSONObject userInfoJSON = new JSONObject(JSONObject.Type.OBJECT);
-        // The whole session's realtimeSinceStartup is added every time this runs. Saving twice in
-        // one session counts the same time twice.
-        playerInfo.totalPlaytime += Time.realtimeSinceStartup;
+        // Only the time since the last save in this run is added, so saving twice counts no time
+        // twice.
+        playerInfo.totalPlaytime += Time.realtimeSinceStartup - playtimeSavedAt;
+        playtimeSavedAt = Time.realtimeSinceStartup;
 
         userInfoJSON.AddField("userID", playerInfo.userID);
         userInfoJSON.AddField("userName", playerInfo.userName);

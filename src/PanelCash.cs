@@ -40,6 +40,10 @@ public class PanelCash : MonoBehaviour
 
 	public void Start() {
 		Initialize();
+	}
+
+	// A new wait starts on every enable, as the panel is hidden and opened again.
+	public void OnEnable() {
 		StartCoroutine(WaitForEscape());
 	}
 

@@ -50,10 +50,11 @@ public class PanelSelectBoss : MonoBehaviour, IDragHandler
 
     public void Refresh()
     {
-        // The buttons are re-enabled first, because WaitAnimator disabled them. The early return
-        // below leaves them enabled.
+        // The buttons are re-enabled and swiping allowed again first, because WaitAnimator disabled
+        // them, or a swipe found no boss to switch to. The early return below leaves them enabled.
         buttonPrevBoss.interactable = true;
         buttonNextBoss.interactable = true;
+        isSwiped = false;
 
         if (illustShadow == null || illustBackground == null || nameBossText == null || descBossText == null)
             return;

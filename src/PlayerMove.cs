@@ -35,7 +35,14 @@ public class PlayerMove : MonoBehaviour, IDragHandler, IBeginDragHandler
         startPosition = DataManager.instance.playerObject.transform.localPosition;
         if (Application.isMobilePlatform)
         {
-            pressPosition = Input.GetTouch(pointerID).position;
+            // pointerID is the dragging finger's ID, not its index in the touch list.
+            for (int i = 0; i < Input.touchCount; i++)
+            {
+                if (Input.GetTouch(i).fingerId == pointerID)
+                {
+                    pressPosition = Input.GetTouch(i).position;
+                }
+            }
         }
         else
         {

@@ -89,7 +89,7 @@ public class SoundManager : MonoBehaviour
         targetAudioSource.pitch = pitch;
         targetAudioSource.Stop();
         targetAudioSource.Play();
-        yield return new WaitForSeconds((float)targetAudioSource.clip.samples / (float)targetAudioSource.clip.frequency);
+        yield return new WaitForSeconds((float)targetAudioSource.clip.samples / (float)targetAudioSource.clip.frequency / Mathf.Abs(pitch));
         soundTransform.gameObject.SetActive(false);
     }
     void PlayBGM(string soundID, bool resetBGM, float pitch)
@@ -144,12 +144,12 @@ public class SoundManager : MonoBehaviour
             soundTransform.SetParent(transform);
             soundTransform.name = soundID;
             currentBGM = soundTransform.GetComponent<AudioSource>();
+            currentBGM.loop = true;
             if (!DataManager.instance.playerInfo.enableBGM)
             {
                 return;
             }
             currentBGM.Play();
-            currentBGM.loop = true;
         }
     }
     public void StopSE()

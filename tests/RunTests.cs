@@ -161,6 +161,9 @@ public class RunTests : SceneTest
 		Assert.Empty(Object.FindObjectsOfType<Bullet>());
 		exist.OnEnter();
 		Assert.Equal(new[] { "no" }, Events("ShootingScreen"));
+		Shoot("last", 0, 0);
+		exist.OnEnter();
+		Assert.Equal(new[] { "yes" }, Events("ShootingScreen"));
 	}
 
 	[Fact]

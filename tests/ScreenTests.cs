@@ -60,6 +60,8 @@ public class AchievementScreenTests : ScreenTest
 	public void ConditionsShortOfTheirRecordKeepProgressAndGrantNothing()
 	{
 		NewGuest();
+		// A row listing two stages, the first cleared and the last not.
+		Incomplete("achieve007").achieveProperty.Insert(0, new Property { propertyType = PROPERTY_TYPE.STAGE_ID, propertyValue = "stage001_001" });
 		Clear("stage001_001", 61f, 99);
 		Clear("stage001_002", 30f, 0, "FA002", "bomb001");
 		Fail("stage001_001", 2);
@@ -157,6 +159,8 @@ public class AchievementScreenTests : ScreenTest
 		panel.gameObject.SetActive(false);
 		panel.Open();
 		Assert.False(Find("ButtonAchievement1").activeSelf);
+		Assert.DoesNotContain("Exception", Output(panel.ShowCompleteList));
+		Assert.Equal("A New Rival", Text("ButtonAchievement1/Title"));
 	}
 
 	[Fact]

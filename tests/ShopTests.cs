@@ -206,6 +206,16 @@ public class ShopCashTests : ShopTest
 		Assert.Equal(5000, Data.playerInfo.userGold);
 		Assert.Equal("5000", Get<Text>("PanelCoin/CoinText").text);
 		Assert.Contains("\"userGold\":5000", SaveFile);
+
+		// Escape closes the panel each time it is opened.
+		for (int i = 0; i < 2; i++)
+		{
+			EngineHost.HoldKey(KeyCode.Escape);
+			Frames(1);
+			Assert.Equal(new[] { "hide" }, Events("PanelCash"));
+			panel.gameObject.SetActive(false);
+			panel.Open();
+		}
 	}
 }
 
