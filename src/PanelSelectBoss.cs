@@ -45,16 +45,18 @@ public class PanelSelectBoss : MonoBehaviour, IDragHandler
 
     public void OnEnable()
     {
+        // A swipe left pending, by a close within the animation or with no boss to switch to,
+        // ends here.
+        isSwiped = false;
         Refresh();
     }
 
     public void Refresh()
     {
-        // The buttons are re-enabled and swiping allowed again first, because WaitAnimator disabled
-        // them, or a swipe found no boss to switch to. The early return below leaves them enabled.
+        // The buttons are re-enabled first, because WaitAnimator disabled them. The early return
+        // below leaves them enabled.
         buttonPrevBoss.interactable = true;
         buttonNextBoss.interactable = true;
-        isSwiped = false;
 
         if (illustShadow == null || illustBackground == null || nameBossText == null || descBossText == null)
             return;
