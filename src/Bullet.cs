@@ -64,8 +64,8 @@ public class Bullet : MonoBehaviour {
 		bulletSpeed += bulletSpeedRate * Time.timeScale;
 
 		transform.position = new Vector2 (x, y);
-		// 57.29578 converts radians to degrees so the sprite faces its direction of travel.
-		transform.eulerAngles = new Vector3 (transform.eulerAngles.x, transform.eulerAngles.y, rad * 57.29578f);
+		// Mathf.Rad2Deg converts radians to degrees so the sprite faces its direction of travel.
+		transform.eulerAngles = new Vector3 (transform.eulerAngles.x, transform.eulerAngles.y, rad * Mathf.Rad2Deg);
 
 		if(bulletProperty.Equals(BULLET_PROPERTY.COIN)){
 			// Coins re-aim at the player every frame, which makes them home in.
